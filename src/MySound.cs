@@ -106,6 +106,8 @@ public class MySound : MonoBehaviour
 	}
 
 	public void stopBGM() {
+		// A delayed start still pending is called off too.
+		playBGM1Wait = false;
 		audio.Stop();
 	}
 
