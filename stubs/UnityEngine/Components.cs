@@ -53,17 +53,12 @@ namespace UnityEngine
 		public Vector3 velocity;
 		/// <summary>All the torque that AddTorque was given.</summary>
 		public Vector3 addedTorque;
-		bool sleeping;
 
-		public void Sleep() { sleeping = true; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
+		// With no simulation, a body has no rest to be put to or woken from.
+		public void Sleep() { }
+		public void WakeUp() { }
 
-		public void AddTorque(Vector3 torque)
-		{
-			addedTorque += torque;
-			sleeping = false;
-		}
+		public void AddTorque(Vector3 torque) { addedTorque += torque; }
 	}
 
 	public class Collider : Component
@@ -73,7 +68,7 @@ namespace UnityEngine
 	/// <summary>Taken as a box aligned with the world's axes around the object's position.</summary>
 	public sealed class BoxCollider : Collider
 	{
-		public Vector3 center, size = Vector3.one;
+		public Vector3 size = Vector3.one;
 	}
 
 	public sealed class Collision
@@ -99,7 +94,7 @@ namespace UnityEngine
 				if (box == null || !go.activeInHierarchy) {
 					continue;
 				}
-				Vector3 c = go.transform.position + box.center;
+				Vector3 c = go.transform.position;
 				float near = 0, far = maxDistance;
 				for (int i = 0; i < 3 && near <= far; i++) {
 					float min = c[i] - box.size[i] / 2, max = c[i] + box.size[i] / 2;

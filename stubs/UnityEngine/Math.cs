@@ -169,7 +169,6 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 
 		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
 	}
 
 	public static class Random

@@ -55,7 +55,6 @@ namespace UnityEngine
 		static bool held, down, up;
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
-		public static bool GetMouseButton(int button) { return held; }
 		public static bool GetMouseButtonDown(int button) { return down; }
 		public static bool GetMouseButtonUp(int button) { return up; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
@@ -81,7 +80,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return 1f / 60; } }
-		public static float time { get { return (float)Engine.time; } }
 	}
 
 	/// <summary>Kept in memory; Save writes them to the file that PLAYERPREFS_FILE names (playerprefs.txt by default).</summary>
