@@ -139,13 +139,7 @@ namespace UnityEngine
 			Console.WriteLine("[scene] " + scenes[index].Key);
 			int first = objects.Count;
 			Build(scenes[index].Value);
-			foreach (GameObject go in objects.GetRange(first, objects.Count - first)) {
-				foreach (MonoBehaviour mb in go.Scripts()) {
-					if (go.activeInHierarchy) {
-						Wake(mb);
-					}
-				}
-			}
+			WakeAll(objects.GetRange(first, objects.Count - first));
 			Starts();
 		}
 
@@ -159,13 +153,7 @@ namespace UnityEngine
 			clone.name = original.name + "(Clone)";
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
-			foreach (GameObject go in Tree(clone)) {
-				foreach (MonoBehaviour mb in go.Scripts()) {
-					if (go.activeInHierarchy) {
-						Wake(mb);
-					}
-				}
-			}
+			WakeAll(Tree(clone));
 			return clone;
 		}
 
@@ -220,6 +208,16 @@ namespace UnityEngine
 		internal static bool IsLive(GameObject go)
 		{
 			return !building && !go.isAsset;
+		}
+
+		/// <summary>Wakes the scripts of those objects that are active in the hierarchy.</summary>
+		internal static void WakeAll(List<GameObject> gameObjects)
+		{
+			foreach (GameObject go in gameObjects) {
+				if (go.activeInHierarchy) {
+					go.Scripts().ForEach(Wake);
+				}
+			}
 		}
 
 		internal static void Wake(MonoBehaviour mb)

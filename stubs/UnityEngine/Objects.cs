@@ -78,14 +78,10 @@ namespace UnityEngine
 			bool was = activeInHierarchy;
 			active = value;
 			if (was != activeInHierarchy && Engine.IsLive(this)) {
-				foreach (GameObject go in Engine.Tree(this)) {
-					foreach (MonoBehaviour mb in go.Scripts()) {
-						if (value && go.activeInHierarchy) {
-							Engine.Wake(mb);
-						} else if (!value) {
-							Engine.Disable(mb);
-						}
-					}
+				if (value) {
+					Engine.WakeAll(Engine.Tree(this));
+				} else {
+					Engine.Tree(this).ForEach(go => go.Scripts().ForEach(Engine.Disable));
 				}
 			}
 		}
