@@ -94,7 +94,7 @@ public class Domino : MonoBehaviour
 	void OnDestroy ()
 	{
 		// This clears the flag so MainController knows the first domino is gone.
-		if (isFirstDomino && GameObject.Find ("MainController").GetComponent<MainController> () != null) {
+		if (isFirstDomino && GameObject.Find ("MainController") != null && GameObject.Find ("MainController").GetComponent<MainController> () != null) {
 			GameObject.Find ("MainController").GetComponent<MainController> ().isFirstDominoAppeared = false;
 		}
 	}

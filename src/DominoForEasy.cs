@@ -81,7 +81,7 @@ public class DominoForEasy : MonoBehaviour
 
 	void OnDestroy ()
 	{
-		if (isFirstDomino && GameObject.Find ("MainController").GetComponent<MainController> () != null) {
+		if (isFirstDomino && GameObject.Find ("MainController") != null && GameObject.Find ("MainController").GetComponent<MainController> () != null) {
 			GameObject.Find ("MainController").GetComponent<MainController> ().isFirstDominoAppeared = false;
 		}
 	}

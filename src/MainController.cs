@@ -266,8 +266,8 @@ public class MainController : MonoBehaviour {
 		// touchDominosGOに親指定
         _obj.transform.parent = touchDominosGO.transform;
         touchDominos.Add(_obj);
-		// Only the first domino ever made since the last clear becomes the pushed one. Undo does
-		// not reset this flag, and only deleteAll does.
+		// Only the first domino made while no first domino exists becomes the pushed one. deleteAll
+		// resets this flag, and so does an undo that removes it (Domino.OnDestroy).
 		if(!isFirstDominoAppeared){
 			firstDomino = _obj;
 			firstDominoVec = direction;
