@@ -671,7 +671,7 @@ public class MainController : MonoBehaviour {
 		mySound.playSEBtnCommon();
 		// The menu buttons are shown from the saved preferences, with sound on by default (1). The
 		// ON button is hidden while the feature is on, so the visible button turns it off.
-		int test = PlayerPrefs.GetInt("prefKeySound", 1);
+		int test = PlayerPrefs.GetInt(Define.prefKeySound, 1);
 		if(test==1){
 			menuPanel.transform.Find(JA_OR_EN+"/BtnMusicON").gameObject.SetActive(false);
 			menuPanel.transform.Find(JA_OR_EN+"/BtnMusicOFF").gameObject.SetActive(true);
@@ -680,7 +680,7 @@ public class MainController : MonoBehaviour {
 			menuPanel.transform.Find(JA_OR_EN+"/BtnMusicOFF").gameObject.SetActive(false);
 		}
 		
-		test = PlayerPrefs.GetInt("prefKeySE", 1);
+		test = PlayerPrefs.GetInt(Define.prefKeySE, 1);
 		if(test==1){
 			menuPanel.transform.Find(JA_OR_EN+"/BtnSEON").gameObject.SetActive(false);
 			menuPanel.transform.Find(JA_OR_EN+"/BtnSEOFF").gameObject.SetActive(true);

@@ -421,7 +421,7 @@ public class MainEasyController : MonoBehaviour
         mySound.playSEBtnCommon();
 
         // Reads the saved prefs rather than mySound, with the same 1 meaning on.
-        int i = PlayerPrefs.GetInt("prefKeySound", 1);
+        int i = PlayerPrefs.GetInt(Define.prefKeySound, 1);
         if (i == 1)
         {
             menuPanel.transform.Find(JA_OR_EN + "/BtnMusicON").gameObject.SetActive(false);
@@ -433,7 +433,7 @@ public class MainEasyController : MonoBehaviour
             menuPanel.transform.Find(JA_OR_EN + "/BtnMusicOFF").gameObject.SetActive(false);
         }
 
-        i = PlayerPrefs.GetInt("prefKeySE", 1);
+        i = PlayerPrefs.GetInt(Define.prefKeySE, 1);
         if (i == 1)
         {
             menuPanel.transform.Find(JA_OR_EN + "/BtnSEON").gameObject.SetActive(false);

@@ -25,7 +25,7 @@ public class MySound : MonoBehaviour
 
 	void Start()
 	{
-		int i = PlayerPrefs.GetInt("prefKeySound", 1);
+		int i = PlayerPrefs.GetInt(Define.prefKeySound, 1);
 
 		// Any positive saved value means on; the setters write only 1 or 0.
 		if (i > 0) {
@@ -36,7 +36,7 @@ public class MySound : MonoBehaviour
 
 		playBGM1();
 
-		i = PlayerPrefs.GetInt("prefKeySE", 1);
+		i = PlayerPrefs.GetInt(Define.prefKeySE, 1);
 		
 		if (i > 0) {
 			isPlaySE = true;
@@ -68,10 +68,10 @@ public class MySound : MonoBehaviour
 	public void setIsPlayBGM(bool setValue) {
 		isPlayBGM = setValue;
 		if (isPlayBGM) {
-			PlayerPrefs.SetInt("prefKeySound", 1);
+			PlayerPrefs.SetInt(Define.prefKeySound, 1);
 			PlayerPrefs.Save();
 		} else {
-			PlayerPrefs.SetInt("prefKeySound", 0);
+			PlayerPrefs.SetInt(Define.prefKeySound, 0);
 			PlayerPrefs.Save();
 		}
 	}
@@ -79,10 +79,10 @@ public class MySound : MonoBehaviour
 	public void setIsPlaySE(bool setValue) {
 		isPlaySE = setValue;
 		if (isPlaySE) {
-			PlayerPrefs.SetInt("prefKeySE", 1);
+			PlayerPrefs.SetInt(Define.prefKeySE, 1);
 			PlayerPrefs.Save();
 		} else {
-			PlayerPrefs.SetInt("prefKeySE", 0);
+			PlayerPrefs.SetInt(Define.prefKeySE, 0);
 			PlayerPrefs.Save();
 		}
 	}

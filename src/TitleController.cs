@@ -76,9 +76,9 @@ public class TitleController : MonoBehaviour
     public void actionHyoka()
     {
         // Counts review taps; after three, checkPleaseDate no longer shows the balloon.
-        int count = PlayerPrefs.GetInt("prefKeyPleaseClickCount", 0);
+        int count = PlayerPrefs.GetInt(Define.prefKeyPleaseClickCount, 0);
         count++;
-        PlayerPrefs.SetInt("prefKeyPleaseClickCount", count);
+        PlayerPrefs.SetInt(Define.prefKeyPleaseClickCount, count);
         PlayerPrefs.Save();
 
         mySound.playSEBtnCommon();
@@ -90,7 +90,7 @@ public class TitleController : MonoBehaviour
     {
         
         // Stops prompting after three review taps.
-        if (PlayerPrefs.GetInt("prefKeyPleaseClickCount", 0) >= 3)
+        if (PlayerPrefs.GetInt(Define.prefKeyPleaseClickCount, 0) >= 3)
         {
             return;
         }
@@ -101,13 +101,13 @@ public class TitleController : MonoBehaviour
         }
 
         // An empty stored date means a first launch: today is saved and nothing is shown.
-        string date = PlayerPrefs.GetString("prefKeyFirstLaunchDate", null);
+        string date = PlayerPrefs.GetString(Define.prefKeyFirstLaunchDate, null);
 
         if (string.IsNullOrEmpty(date))
         {
             //作成
             MyDebug.Log("checkPlease 1");
-            PlayerPrefs.SetString("prefKeyFirstLaunchDate", System.DateTime.Today.ToString(Define.dateFormat));
+            PlayerPrefs.SetString(Define.prefKeyFirstLaunchDate, System.DateTime.Today.ToString(Define.dateFormat));
             PlayerPrefs.Save();
         }
         else
@@ -122,7 +122,7 @@ public class TitleController : MonoBehaviour
             if ((System.DateTime.Today - datetime).Days >= 1)
             {
                 GameObject.Find("BasicPanel").transform.FindChild("JA/balloon").gameObject.SetActive(true);
-                PlayerPrefs.SetString("prefKeyFirstLaunchDate", System.DateTime.Today.ToString(Define.dateFormat));
+                PlayerPrefs.SetString(Define.prefKeyFirstLaunchDate, System.DateTime.Today.ToString(Define.dateFormat));
                 PlayerPrefs.Save();
             }
         }
