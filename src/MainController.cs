@@ -153,7 +153,7 @@ public class MainController : MonoBehaviour {
 				// carried over to the next frame because the last placed domino becomes the new
 				// start.
 				while((currentDraggingWorldPos - previousDraggingWorldPos).sqrMagnitude >= 0.49f){
-					Vector3 currentTouchFloorPos = previousDraggingWorldPos + (currentDraggingWorldPos - previousDraggingWorldPos).normalized * 0.7f;
+					Vector3 currentTouchFloorPos = previousDraggingWorldPos + (currentDraggingWorldPos - previousDraggingWorldPos).normalized * Define.append_distance;
 					
 					// Dominoes go only on odd steps, so neighbours stand 1.4 apart. Even steps
 					// only advance the path. index restarts at 0 each frame, so the spacing

@@ -151,9 +151,9 @@ public class MainEasyController : MonoBehaviour
 
                 // Steps 0.7 units per iteration but places a domino only on odd steps, so
                 // neighbours sit 1.4 apart; a 3-unit drag makes four steps and two dominoes.
-                while ((pos - start).sqrMagnitude >= 0.7f * 0.7f)
+                while ((pos - start).sqrMagnitude >= Define.append_distance * Define.append_distance)
                 {
-                    Vector3 rightVec = start + ((pos - start).normalized * 0.7f);
+                    Vector3 rightVec = start + ((pos - start).normalized * Define.append_distance);
                     if (index % 2 == 1)
                     {
                         //右にドミノを生産
