@@ -122,8 +122,7 @@ public class MainEasyController : MonoBehaviour
         {
             MyDebug.Log("AddForce!!");
             firstDomino.rigidbody.WakeUp();
-            // Torque about the first domino's facing vector tips it over; the 4000 factor comes
-            // from this code alone.
+            // Torque about the first domino's facing vector tips it over.
             firstDomino.rigidbody.AddTorque(firstDominoVec * 4000f);
             primaryDominoForce = false;
         }
@@ -295,8 +294,7 @@ public class MainEasyController : MonoBehaviour
         // The ball spawns 1 unit above the hit point.
         Vector3 tmpBallPos2 = new Vector3(tmpBallPos.x, 1f, tmpBallPos.z);
 
-        GameObject sphere = null;
-        sphere = Instantiate(Resources.Load("Sphere"), tmpBallPos2, Quaternion.identity) as GameObject;
+        GameObject sphere = Instantiate(Resources.Load("Sphere"), tmpBallPos2, Quaternion.identity) as GameObject;
         sphere.transform.parent = GameObject.Find("DominosAndTouchObjects").transform;
         sphere.name = "Sphere";
         DominosAndTouchObjects.Add(sphere);
@@ -352,9 +350,9 @@ public class MainEasyController : MonoBehaviour
         // At least one entry is always kept, so only the oldest of two or more is removed.
         if (DominosAndTouchObjects != null && DominosAndTouchObjects.Count > 1)
         {
-            GameObject zzz = DominosAndTouchObjects[0];
-            DominosAndTouchObjects.Remove(zzz);
-            Destroy(zzz);
+            GameObject oldest = DominosAndTouchObjects[0];
+            DominosAndTouchObjects.Remove(oldest);
+            Destroy(oldest);
         }
     }
 
