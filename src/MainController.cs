@@ -88,9 +88,9 @@ public class MainController : MonoBehaviour {
 			// The bottom anchor is given in UIRoot's manualHeight units: a screen-scaled offset
 			// times manualHeight / Screen.height. For example, 65 × scale 1 × 640 / 1280 gives
 			// 32.5, which is stored as 32.
-			bottomAnchorSetY = 110.0f*MyUtility.ScreenScale()*(float)bottomManualHeight/Screen.height;
+			bottomAnchorSetY = 110.0f*MyUtility.ScreenScale()*bottomManualHeight/Screen.height;
 		}else{
-			bottomAnchorSetY = 65.0f*MyUtility.ScreenScale()*(float)bottomManualHeight/Screen.height;
+			bottomAnchorSetY = 65.0f*MyUtility.ScreenScale()*bottomManualHeight/Screen.height;
 		}
 		
 		basicPanel.transform.Find("Bottom").GetComponent<UIWidget>().bottomAnchor.absolute = (int)bottomAnchorSetY;
@@ -671,8 +671,8 @@ public class MainController : MonoBehaviour {
 		mySound.playSEBtnCommon();
 		// The menu buttons are shown from the saved preferences, with sound on by default (1). The
 		// ON button is hidden while the feature is on, so the visible button turns it off.
-		int test = PlayerPrefs.GetInt(Define.prefKeySound, 1);
-		if(test==1){
+		int i = PlayerPrefs.GetInt(Define.prefKeySound, 1);
+		if(i==1){
 			menuPanel.transform.Find(JA_OR_EN+"/BtnMusicON").gameObject.SetActive(false);
 			menuPanel.transform.Find(JA_OR_EN+"/BtnMusicOFF").gameObject.SetActive(true);
 		}else{
@@ -680,8 +680,8 @@ public class MainController : MonoBehaviour {
 			menuPanel.transform.Find(JA_OR_EN+"/BtnMusicOFF").gameObject.SetActive(false);
 		}
 		
-		test = PlayerPrefs.GetInt(Define.prefKeySE, 1);
-		if(test==1){
+		i = PlayerPrefs.GetInt(Define.prefKeySE, 1);
+		if(i==1){
 			menuPanel.transform.Find(JA_OR_EN+"/BtnSEON").gameObject.SetActive(false);
 			menuPanel.transform.Find(JA_OR_EN+"/BtnSEOFF").gameObject.SetActive(true);
 		}else{
